@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Android.Webkit;
 using Shared.Exceptions;
 using Shared.Bridge;
@@ -11,8 +10,6 @@ using RalneRa.WebNativeBridge;
 using Shared.NativeInterfaces;
 using Android.Content.PM;
 using Android.Graphics;
-using Shared.Models;
-using Android.Gms.Common;
 using Autofac;
 using Android.Gms.Auth.Api.SignIn;
 using Android.Gms.Common.Apis;
@@ -20,7 +17,6 @@ using Android.Gms.Auth.Api;
 using Plugin.InAppBilling;
 using Shared.Services.Models;
 using Newtonsoft.Json;
-using Shared.FileFormat;
 
 namespace RalneRa
 {

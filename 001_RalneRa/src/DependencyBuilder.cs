@@ -7,7 +7,6 @@ using RalneRa.Services;
 using RalneRa.Services.AnalyticServices;
 using RalneRa.WebNativeBridge;
 using Newtonsoft.Json;
-using Plugin.CurrentActivity;
 using Shared;
 using Shared.Bridge;
 using Shared.NativeInterfaces;

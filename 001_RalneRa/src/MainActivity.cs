@@ -5,7 +5,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 using Android.Webkit;
 using Shared.Exceptions;
 using Shared.Bridge;
@@ -13,11 +12,7 @@ using RalneRa.WebNativeBridge;
 using Shared.NativeInterfaces;
 using Android.Content.PM;
 using Android.Graphics;
-using Shared.Models;
 using System.Threading.Tasks;
-using Android.Gms.Common;
-using System.Diagnostics;
-using System.ComponentModel;
 using Autofac;
 using Android.Gms.Auth.Api.SignIn;
 using Android.Gms.Common.Apis;
@@ -25,9 +20,9 @@ using Android.Gms.Auth.Api;
 using Plugin.InAppBilling;
 using System.IO;
 using System.Collections.Generic;
+using Shared.Services;
 using Shared.Services.Models;
 using Newtonsoft.Json;
-using Shared.FileFormat;
 using System.Runtime.InteropServices;
 
 namespace RalneRa
@@ -114,8 +109,8 @@ namespace RalneRa
 
         void CreateWebViewDisplay()
         {
-            SetContentView(Resource.Layout.activity_main);
-            webView = FindViewById<WebView>(Resource.Id.webView_main);
+            SetContentView(Resource.Layout.Main);
+            webView = FindViewById<WebView>(Resource.Id.webView);
             webView.Settings.JavaScriptEnabled = true;
             webView.Settings.DomStorageEnabled = true;
 
@@ -291,7 +286,7 @@ namespace RalneRa
 
         public void CloseApplication()
         {
-            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+            Finish();
         }
     }
 }

@@ -114,10 +114,11 @@ namespace RalneRa.Services
             }
             else if (oldPath.IsDirectory && newPath.IsDirectory)
             {
-                // Directory.Move needs the destination parent to exist; the cache still keeps the
-                // old path and never gains the new one.
+                // Directory.Move needs the destination parent to exist; the old path and its
+                // subfolders leave the cache, and the new one is cached when next used.
                 GetSafeDirPath(newPath.GetParent());
                 Directory.Move(GetFullPath(oldPath), GetFullPath(newPath));
+                ForgetCachedDirectories(GetFullPath(oldPath));
             }
         }
 
@@ -141,13 +142,14 @@ namespace RalneRa.Services
                     Directory.Delete(folderPath, true);
                 }
 
-                // The entry is dropped so a later write recreates the folder, but cached
-                // subfolders of it remain.
-                if (existingDirectories.Contains(folderPath))
-                {
-                    existingDirectories.Remove(folderPath);
-                }
+                // The folder and its subfolders are dropped, so a later write recreates them.
+                ForgetCachedDirectories(folderPath);
             }
+        }
+
+        void ForgetCachedDirectories(string folderPath)
+        {
+            existingDirectories.RemoveWhere(dir => dir == folderPath || dir.StartsWith(folderPath + Path.DirectorySeparatorChar));
         }
     }
 }

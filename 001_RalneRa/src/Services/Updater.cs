@@ -9,7 +9,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using static Android.Provider.Settings;
 using Shared.Exceptions;
 using Shared.NativeInterfaces;
 using IOPath = System.IO.Path;
@@ -29,7 +28,7 @@ namespace RalneRa.Services
         public async Task UpdateWebAppFromLocalNetwork()
         {
             var client = new HttpClient();
-            var uri = new Uri("http://192.168.0.11/ralnera/dist/release-package.zip");
+            var uri = new Uri(System.Environment.GetEnvironmentVariable("RALNERA_UPDATE_URL") ?? "http://192.168.0.11/ralnera/dist/release-package.zip");
             var response = await client.GetAsync(uri);
             if (!response.IsSuccessStatusCode)
             {
@@ -79,7 +78,7 @@ namespace RalneRa.Services
             File.WriteAllText(
                 IOPath.Combine(webAppUpdateSharedFilesTargetPath, "webNativeBridge_Shared.js"),
                 assetReader.ReadAssetFile("shared/webNativeBridge_Shared.js"));
-            ActivityHandler.MainActivity.ReloadWebview(loadUpdatedWebAppContent: true);
+            ActivityHandler.MainActivity.ReloadWebview(fromLocalUpdate: true);
         }
     }
 }

@@ -132,7 +132,7 @@ namespace Shared.Compilation
             return obj.ToString();
         }
 
-        protected string ConcatScripts(List<string> scriptList)
+        internal static string ConcatScripts(List<string> scriptList)
         {
             // The capacity leaves room for the newline that follows each script.
             var script = new StringBuilder(scriptList.Sum(content => content.Length) + scriptList.Count * 4);

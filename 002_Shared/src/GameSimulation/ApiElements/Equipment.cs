@@ -1,6 +1,5 @@
 using System;
 using NiL.JS.Core;
-using NiL.JS.Expressions;
 using Shared.GameSimulation.GameScene;
 
 namespace Shared.GameSimulation.ApiElements

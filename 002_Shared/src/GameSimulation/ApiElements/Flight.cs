@@ -1,5 +1,4 @@
 using NiL.JS.Core;
-using NiL.JS.Expressions;
 
 namespace Shared.GameSimulation.ApiElements
 {

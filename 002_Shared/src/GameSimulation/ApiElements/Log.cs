@@ -1,7 +1,6 @@
 using System;
 using Shared.Compilation;
 using NiL.JS.Core;
-using NiL.JS.Expressions;
 
 namespace Shared.GameSimulation.ApiElements
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using NiL.JS.Core;
-using NiL.JS.Expressions;
 using Shared.GameSimulation.ApiElements.Models;
 using Shared.GameSimulation.GameScene;
 
