@@ -8,7 +8,7 @@ namespace Android.Gms.Common.Apis
         Statuses Status { get; }
     }
 
-    public class Statuses : IResult
+    public class Statuses
     {
         public Statuses(int statusCode, string statusMessage)
         {
@@ -19,7 +19,6 @@ namespace Android.Gms.Common.Apis
         public int StatusCode { get; private set; }
         public string StatusMessage { get; private set; }
         public bool IsSuccess => StatusCode == 0;
-        public Statuses Status => this;
     }
 
     public class Api

@@ -46,10 +46,10 @@ namespace Android.Gms.Auth.Api
             return Task.FromResult<IResult>(new GoogleSignInResult(signedIn, status));
         }
 
-        public Task<IResult> SignOut(GoogleApiClient client)
+        public Task<Statuses> SignOut(GoogleApiClient client)
         {
             signedIn = null;
-            return Task.FromResult<IResult>(new Statuses(0, null));
+            return Task.FromResult(new Statuses(0, null));
         }
     }
 }
