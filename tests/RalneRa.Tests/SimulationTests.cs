@@ -7,16 +7,16 @@ using static ProjectJson;
 public class SimulationTests
 {
     /// <summary>
-    /// A vehicle with fuel, engine, drill, cargo and flight at (0, -1), above a map of dirt with
-    /// gold everywhere below the surface row.
+    /// A vehicle with fuel, engine, drill, cargo and flight at (0, -1), above a map of dirt from
+    /// the surface row down, with gold everywhere below it.
     /// </summary>
     public static readonly string Input = new JObject
     {
         ["seed"] = 7,
         ["startPosition"] = new JObject { ["x"] = 0, ["y"] = -1 },
         ["minerals"] = new JArray(
-            new JObject { ["id"] = 1, ["name"] = "Dirt", ["enabled"] = true, ["layer"] = "Base", ["hardness"] = 1, ["scale"] = 8, ["treshold"] = -1, ["minDepth"] = -1, ["maxDepth"] = -1 },
-            new JObject { ["id"] = 7, ["name"] = "Gold", ["enabled"] = true, ["layer"] = "Minerals", ["hardness"] = 2, ["value"] = 5, ["weight"] = 1, ["scale"] = 8, ["treshold"] = -1, ["minDepth"] = 0, ["maxDepth"] = -1, ["transitionHeight"] = 1 }),
+            new JObject { ["id"] = 1, ["name"] = "Dirt", ["enabled"] = true, ["layer"] = "Base", ["hardness"] = 1, ["scale"] = 8, ["treshold"] = 0, ["minDepth"] = -1, ["maxDepth"] = -1 },
+            new JObject { ["id"] = 7, ["name"] = "Gold", ["enabled"] = true, ["layer"] = "Minerals", ["hardness"] = 2, ["value"] = 5, ["weight"] = 1, ["scale"] = 8, ["treshold"] = 0, ["minDepth"] = 0, ["maxDepth"] = -1, ["transitionHeight"] = 1 }),
         ["attachedParts"] = new JArray(
             Part("tank", "Fuel Storage", 100),
             Part("engine", "Fuel / Move", 1, "Fuel / Fly", 1, "Durability", 100, "Weight", 10, "Weight Limit", 100),
@@ -51,10 +51,10 @@ public class SimulationTests
 
         var result = run.Payload(mining);
         var steps = result["steps"].Select(s => (string)s).Where(s => !s.StartsWith("log ")).ToList();
-        Assert.Equal(new[] { "startEngine", "addCargo 7", "digDown", "fall", "addCargo 7", "digDown", "fall",
-            "flightModeOn", "up", "up", "unload 7 7", "addExpertise 10" }, steps);
-        Assert.Equal(10, (int)result["summary"]["gatheredExpertise"]);
-        Assert.Equal(2, result["summary"]["expertiseItems"].Count());
+        Assert.Equal(new[] { "startEngine", "digDown", "fall", "addCargo 7", "digDown", "fall",
+            "flightModeOn", "up", "up", "unload 7", "addExpertise 5" }, steps);
+        Assert.Equal(5, (int)result["summary"]["gatheredExpertise"]);
+        Assert.Equal("Gold", (string)result["summary"]["expertiseItems"].Single()["name"]);
         Assert.Null((string)result["errorMessage"]);
         Assert.Equal("Unable to move without engine power", (string)run.Payload(withoutEngine)["errorMessage"]);
     }
