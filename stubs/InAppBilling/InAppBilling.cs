@@ -64,14 +64,14 @@ namespace Plugin.InAppBilling
 
     public class InAppBillingImplementation : IInAppBilling
     {
-        private static readonly List<InAppBillingPurchase> purchases = new List<InAppBillingPurchase>();
+        private static readonly List<Tuple<ItemType, InAppBillingPurchase>> purchases = new List<Tuple<ItemType, InAppBillingPurchase>>();
 
         /// <summary>
         /// For tests only: the store reports productId bought.
         /// </summary>
-        public static void RecordPurchaseForTest(string productId)
+        public static void RecordPurchaseForTest(string productId, ItemType itemType)
         {
-            purchases.Add(new InAppBillingPurchase { ProductId = productId, State = PurchaseState.Purchased });
+            purchases.Add(Tuple.Create(itemType, new InAppBillingPurchase { ProductId = productId, State = PurchaseState.Purchased }));
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Plugin.InAppBilling
 
         public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
         {
-            return Task.FromResult<IEnumerable<InAppBillingPurchase>>(purchases.ToList());
+            return Task.FromResult(purchases.Where(p => p.Item1 == itemType).Select(p => p.Item2).ToList().AsEnumerable());
         }
 
         public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)

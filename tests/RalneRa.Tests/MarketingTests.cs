@@ -28,8 +28,8 @@ public class MarketingTests
     [Fact]
     public void OnlyTheAskedProductsThatTheStoreReportsBoughtArePurchased()
     {
-        InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.monthly");
-        InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.yearly");
+        InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.monthly", ItemType.Subscription);
+        InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.yearly", ItemType.Subscription);
 
         var purchased = new StoreAdapter().WhichProductsArePurchasedAsync(new List<string> { "com.ralnera.mining.monthly", "com.ralnera.mining.vip" }).Result;
 

@@ -68,7 +68,7 @@ namespace RalneRa.AndroidBilling
             {
                 await billing.DisconnectAsync();
             }
-            return purchased.Distinct().ToList();
+            return purchased;
         }
 
         public async Task PurchaseAync(Product product)
