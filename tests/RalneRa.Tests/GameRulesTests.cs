@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Newtonsoft.Json;
@@ -66,6 +67,23 @@ public class GameRulesTests
         Assert.Equal("done", acting.Run().Value);
         Assert.InRange(clock.ElapsedMilliseconds, 800, 3000);
         Assert.Throws<TimeoutException>(() => new ConfiguredNilModule("while (true) {}", TimeSpan.FromMilliseconds(300)).Run());
+    }
+
+    [Fact]
+    public void SensorResultsCanBeIndexedByTheScriptAndPrintAsJson()
+    {
+        var input = Input("vehicle.engine.on(); var d = vehicle.sensors.readSeismicDet(); log(d); log(d.down[0] + d.down.length);\n" +
+            "var img = vehicle.sensors.readSeismicImg(); log(img.length + ':' + img[4].length); log(img[2][2]);");
+        input.AttachedParts.Add(new PartData { Id = "sensors", Properties = new Dictionary<string, double>
+        {
+            ["S. Detector Strength"] = 2, ["Img Vibration Strength"] = 2, ["Img Noise Reduction"] = 100, ["Img Recognition"] = 10,
+        } });
+
+        var result = new GameScriptRunner().RunSimulation(input);
+
+        Assert.Null(result.ErrorMessage);
+        Assert.Equal(new[] { "log {\"forward\":[0,0],\"up\":[0,0],\"down\":[1,2],\"back\":[0,0]}", "log 3", "log 5:5", "log 0" },
+            result.Steps.Where(s => s.StartsWith("log ")));
     }
 
     [Fact]

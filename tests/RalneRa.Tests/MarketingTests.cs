@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Plugin.InAppBilling;
 using RalneRa.AndroidBilling;
 using Xunit;
@@ -26,12 +27,12 @@ public class MarketingTests
     }
 
     [Fact]
-    public void OnlyTheAskedProductsThatTheStoreReportsBoughtArePurchased()
+    public async Task OnlyTheAskedProductsThatTheStoreReportsBoughtArePurchased()
     {
         InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.monthly", ItemType.Subscription);
         InAppBillingImplementation.RecordPurchaseForTest("com.ralnera.mining.yearly", ItemType.Subscription);
 
-        var purchased = new StoreAdapter().WhichProductsArePurchasedAsync(new List<string> { "com.ralnera.mining.monthly", "com.ralnera.mining.vip" }).Result;
+        var purchased = await new StoreAdapter().WhichProductsArePurchasedAsync(new List<string> { "com.ralnera.mining.monthly", "com.ralnera.mining.vip" });
 
         Assert.Equal(new[] { "com.ralnera.mining.monthly" }, purchased);
     }
