@@ -119,8 +119,8 @@ namespace RalneRa
             webView.LongClickable = false;
 
             WebSettings settings = webView.Settings;
-            settings.AllowFileAccessFromFileURLs = true;
-            settings.AllowUniversalAccessFromFileURLs = true;
+            settings.AllowFileAccessFromFileURLs = false;
+            settings.AllowUniversalAccessFromFileURLs = false;
             settings.MediaPlaybackRequiresUserGesture = false;
 
             try
@@ -226,6 +226,15 @@ namespace RalneRa
             usageTracker.TryUploadFilesIfAny();
 
 		}
+
+        protected override void OnDestroy()
+        {
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
+            System.Threading.Tasks.TaskScheduler.UnobservedTaskException -= TaskScheduler_UnobservedTaskException;
+            googleApiClient?.Disconnect();
+
+            base.OnDestroy();
+        }
 
         public async Task<LoginResult> TrySilentLogin()
         {

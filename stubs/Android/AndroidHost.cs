@@ -93,9 +93,11 @@ namespace Android.App
                 return;
             if (line.StartsWith("http://methodcall.api/"))
             {
-                var callId = Regex.Match(line, "[?&]callid=([^&]*)").Groups[1].Value;
-                lock (pendingCallIds)
-                    pendingCallIds.Add(Guid.TryParse(callId, out var guid) ? guid.ToString() : callId);
+                // A call without a callid cannot be answered, so nothing waits for it.
+                var callId = Regex.Match(line, "[?&]callid=([^&]*)");
+                if (callId.Success)
+                    lock (pendingCallIds)
+                        pendingCallIds.Add(Guid.TryParse(callId.Groups[1].Value, out var guid) ? guid.ToString() : callId.Groups[1].Value);
                 activity.RunOnUiThread(() => webView.Navigate(line));
             }
             else if (line == "wait")

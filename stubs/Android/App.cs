@@ -58,6 +58,10 @@ namespace Android.App
         {
         }
 
+        protected internal virtual void OnDestroy()
+        {
+        }
+
         protected internal virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
         }

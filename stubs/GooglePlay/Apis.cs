@@ -40,6 +40,11 @@ namespace Android.Gms.Common.Apis
             IsConnected = true;
         }
 
+        public void Disconnect()
+        {
+            IsConnected = false;
+        }
+
         public class Builder
         {
             private readonly GoogleApiClient client = new GoogleApiClient();

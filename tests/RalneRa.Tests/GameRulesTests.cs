@@ -30,6 +30,7 @@ public class GameRulesTests
         Assert.Equal(new Vector(-1, 1), Chunk.IndexesFromPosition(new Vector(-3, 20)));
         Assert.Equal(new Vector(1, -1), Chunk.IndexesFromPosition(new Vector(16, -1)));
         Assert.True(map.GetBlockAt(new Vector(5, -1)).IsAir);
+        Assert.True(new GameMap(Input()).GetBlockAt(new Vector(5, -40)).IsAir);
         var surface = map.GetBlockAt(new Vector(5, 0));
         Assert.Equal(new[] { "Dirt" }, new[] { surface.Base.Name });
         Assert.False(surface.HasMineral);

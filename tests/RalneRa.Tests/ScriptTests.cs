@@ -9,11 +9,12 @@ public class ScriptTests
     {
         var call = Call("CompilationMethods.RunScriptFile", "script", "log(1); log({b: 2})");
 
-        var run = Run(call);
+        var run = Run("http://methodcall.api/CompilationMethods.RunScriptFile", call);
 
         Assert.Equal("LOG: {\"b\":2}", (string)run.Payload(call));
         var first = run.IndexOf("js: window.carrierApp.consoleWriteLog(\"LOG: 1\");");
         Assert.Equal("js: window.carrierApp.consoleWriteLog(\"LOG: {\\\"b\\\":2}\");", run.Output[first + 1]);
+        Assert.Contains("An error happenned during HandleMethodCallRequest() of the Bridge.", run.Log);
     }
 
     [Fact]

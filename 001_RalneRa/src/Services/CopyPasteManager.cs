@@ -13,7 +13,8 @@ namespace RalneRa.Services
             this.changePasteEnabledState = changePasteEnabledState;
 
             ClipboardManager manager = GetClipboardManager();
-            // Each call adds another handler, so registering twice sends every change twice.
+            // The handler is removed first, so registering twice still sends every change once.
+            manager.PrimaryClipChanged -= OnPrimaryClipChanged;
             manager.PrimaryClipChanged += OnPrimaryClipChanged;
             // Fires once right away so the page learns the current paste state without waiting for
             // a clipboard change.

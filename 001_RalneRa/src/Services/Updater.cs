@@ -27,9 +27,9 @@ namespace RalneRa.Services
 
         public async Task UpdateWebAppFromLocalNetwork()
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
             var uri = new Uri(System.Environment.GetEnvironmentVariable("RALNERA_UPDATE_URL") ?? "http://192.168.0.11/ralnera/dist/release-package.zip");
-            var response = await client.GetAsync(uri);
+            using var response = await client.GetAsync(uri);
             if (!response.IsSuccessStatusCode)
             {
                 throw new AppException($"Could not download the ZIP update package from local network (${uri})");

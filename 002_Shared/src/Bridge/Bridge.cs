@@ -53,13 +53,15 @@ namespace Shared.Bridge
 
         /// <summary>
         /// async void: anything not caught here is lost, so every failure is answered through
-        /// Respond.
+        /// Respond, except a URL that cannot be parsed, which has no call to answer and is only
+        /// logged.
         /// </summary>
         public async void HandleMethodCallRequest(string url)
         {
-            var callCommand = ParseCallUrl(url);
+            CallCommand callCommand = null;
             try
             {
+                callCommand = ParseCallUrl(url);
                 // Each group gets every call; the group decides whether the call is its own.
                 foreach (var methodGroup in this.MethodGroups)
                 {
@@ -74,7 +76,10 @@ namespace Shared.Bridge
             {
                 this.analytics.TrackError(ex, new Dictionary<string, string> { { "CallCommandUrl", url } });
                 this.log.Error(new AppException("An error happenned during HandleMethodCallRequest() of the Bridge.", ex));
-                Respond(callCommand, CallResult.FromErrorMessage(ex.Message, ex.ToString()));
+                if (callCommand != null)
+                {
+                    Respond(callCommand, CallResult.FromErrorMessage(ex.Message, ex.ToString()));
+                }
             }
         }
 

@@ -24,7 +24,7 @@ namespace Shared.Bridge.MethodGroups
 
         /// <summary>
         /// Pushes paste-enabled changes to the page through SetPasteEnabledState; calling it again
-        /// registers another handler.
+        /// replaces the handler.
         /// </summary>
         public void InitPasteEnabledStateOnStartup()
         {

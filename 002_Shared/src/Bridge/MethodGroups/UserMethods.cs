@@ -98,11 +98,10 @@ namespace Shared.Bridge.MethodGroups
             // string; anything else goes under the single key "payload".
             if (payload.StartsWith("{"))
             {
-                // A "{" payload that is not valid JSON throws, and so does a null value because
-                // ToString is called on it.
+                // A "{" payload that is not valid JSON throws; a null value stays null.
                 foreach (KeyValuePair<string, object> keyValuePair in JObject.Parse(payload).ToObject<Dictionary<string, object>>().ToList())
                 {
-                    valueMap.Add(keyValuePair.Key, keyValuePair.Value.ToString());
+                    valueMap.Add(keyValuePair.Key, keyValuePair.Value?.ToString());
                 }
             }
             else

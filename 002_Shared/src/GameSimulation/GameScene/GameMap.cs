@@ -89,8 +89,8 @@ namespace Shared.GameSimulation.GameScene
         private void EnsureShaftChunksExist(Vector currentChunkIndexes)
         {
             // Keeps at least one spare row past the requested one, so the grid always holds Y + 2
-            // rows.
-            var missingYRows = currentChunkIndexes.Y + 1 - (positiveXShaftChunks.Count - 1);
+            // rows, and at least two for rows above the surface.
+            var missingYRows = Math.Max(currentChunkIndexes.Y, 0) + 1 - (positiveXShaftChunks.Count - 1);
             ExpandY(missingYRows);
 
             var missingPosXCols = currentChunkIndexes.X + 1 - (positiveXShaftChunks[0].Count - 1);

@@ -120,7 +120,7 @@ namespace Shared.Services.Filesystem {
 
         private FullPath GetEnvironmentDependentContentPath(string contentPath) {
             // strips away the "(Project)" prefix from path, since in this Android environment, project folders are at root path
-            var environmentDependentPathString = contentPath.Replace("(Project)", "");
+            var environmentDependentPathString = contentPath.StartsWith("(Project)") ? contentPath.Substring("(Project)".Length) : contentPath;
             // make sure that starting slash is stripped away if it's the first character
             if (environmentDependentPathString.StartsWith("/")) { environmentDependentPathString = environmentDependentPathString.Substring(1); }
             var relativePath = FullPath.FromRelPath(StorageType.External, environmentDependentPathString, '/');
